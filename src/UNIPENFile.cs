@@ -103,6 +103,7 @@ namespace UNIPENviewer
 
         public UNIPENFile()
         {
+            upIncludePaths = new List<string>();
         }
 
         /// <summary>
@@ -148,22 +149,23 @@ namespace UNIPENviewer
                                     MessageBox.Show(includePath);
                                     break;
                                 case UpLib.keyCoord:
-                                    // Only the first channel found in this order is recorded for a
-                                    // line. For example, ".COORD X Y T P" sets has_t but not
-                                    // has_p.
-                                    if (line.Contains("T"))
+                                    // Every channel named on the line is recorded. The line is split
+                                    // into whole names, so ".COORD X Y T P" sets has_t and has_p,
+                                    // and the T inside THETA does not set has_t.
+                                    string[] coordNames = line.Split(UpLib.cScheiders.ToCharArray());
+                                    if (coordNames.Contains("T"))
                                         has_t = 1;
-                                    else if (line.Contains("P"))
+                                    if (coordNames.Contains("P"))
                                         has_p = 1;
-                                    else if (line.Contains("Z"))
+                                    if (coordNames.Contains("Z"))
                                         has_z = 1;
-                                    else if (line.Contains("B"))
+                                    if (coordNames.Contains("B"))
                                         has_b = 1;
-                                    else if (line.Contains("RHO"))
+                                    if (coordNames.Contains("RHO"))
                                         has_rho = 1;
-                                    else if (line.Contains("THETA"))
+                                    if (coordNames.Contains("THETA"))
                                         has_theta = 1;
-                                    else if (line.Contains("PHI"))
+                                    if (coordNames.Contains("PHI"))
                                         has_phi = 1;
                                     break;
                                 case UpLib.keyHierarchy:

@@ -152,13 +152,15 @@ namespace UNIPENviewer
                     else
                     {
                         // A character that neither continues the match nor is ignored discards the
-                        // partial match and starts the search over.
+                        // partial match, and the search starts over at the character after the one
+                        // where that match began.
                         if (ignoreChars != null && ignoreChars.Contains(s[i]))
                         {
                             actLength++;
                         }
                         else
                         {
+                            i = startidx;
                             startidx = -1;
                             sidx = 0;
                             actLength = 0;
