@@ -132,7 +132,7 @@ namespace UNIPENviewer
                         else
                             keyword = line;
 
-                        foreach (string keyName in UpLib.keyworkNames)
+                        foreach (string keyName in UpLib.keywordNames)
                         {
                             // Only exact, case-sensitive ordinal matches against the known keyword
                             // list are handled. Any other token is ignored.

@@ -178,7 +178,7 @@ namespace UNIPENviewer
         }
 
         /* the number of entries below must agree with ‘NrOfKeywords’ as parsed form default defintiion file */
-        public static List<string> keyworkNames = new List<string>(46) {
+        public static List<string> keywordNames = new List<string>(46) {
             ".COMMENT",
             ".KEYWORD",
             ".INCLUDE",
