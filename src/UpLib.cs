@@ -96,7 +96,6 @@ namespace UNIPENviewer
         public static bool subStringExist(List<string> ignoredCharacters, string myString, string toMatch)
         {
             string strToSearchIn = myString;
-            bool isPresent = false;
             if (ignoredCharacters != null)
             {
                 foreach (string currentChar in ignoredCharacters)
@@ -106,11 +105,7 @@ namespace UNIPENviewer
                     strToSearchIn = strToSearchIn.Replace(currentChar, "");
                 }
             }
-            if(strToSearchIn.Contains(toMatch))
-            {
-                isPresent = true;
-            }
-            return isPresent;
+            return strToSearchIn.Contains(toMatch);
         }
 
         /// <summary>
